@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or methods, so attaching it adds no behaviour.
+/// </summary>
+public class Verkko : MonoBehaviour{ 
+}

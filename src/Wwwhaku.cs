@@ -1,0 +1,19 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using UnityEngine;
+
+public class WWWHaku : MonoBehaviour{
+    public static WWW www;
+    public static string uRL;
+
+    /// <summary>
+    /// Must run as a coroutine; www is replaced on each call, so a later call overwrites an
+    /// unfinished result.
+    /// </summary>
+    public static IEnumerator Hae(){
+        www = new WWW(uRL);
+        yield return www;
+        Debug.Log("WWWHaku " + uRL);
+    }
+}
