@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.IO;
 using System;
-using Paa;
+using static Paa;
 
 /// <summary>
 /// Fetches a file, first from the local copy in persistentDataPath, otherwise from the url, saving

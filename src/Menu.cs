@@ -1,4 +1,4 @@
-using Paa;
+using static Paa;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

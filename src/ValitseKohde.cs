@@ -7,6 +7,7 @@ using UnityEngine.UI.Extensions.ColorPicker;
 
 #pragma warning disable CS0105
 #pragma warning restore CS0105
+using AssemblyCSharp;
 using RuntimeHandle;
 
 public class ValitseKohde : MonoBehaviour {
