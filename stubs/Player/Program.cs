@@ -41,7 +41,14 @@ namespace Player
         /// <summary>Sets the input of one frame, runs the frame, and clears the input again.</summary>
         static void Frame(Action input)
         {
-            input?.Invoke();
+            try
+            {
+                input?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Host.Print(e);
+            }
             Host.Frame();
             Input.Clear();
             GUILayout.pressed = null;
@@ -50,8 +57,9 @@ namespace Player
         static Touch Finger(float x, float y, float dx, float dy, TouchPhase phase) =>
             new Touch { position = new Vector2(x, y), deltaPosition = new Vector2(dx, dy), phase = phase };
 
-        /// <summary>The object's name after its parents' names, e.g. sukulaisuus0/Text.</summary>
-        static string Path(GameObject o) => o.transform.parent == null ? o.name : Path(o.transform.parent.gameObject) + "/" + o.name;
+        /// <summary>The object's name after its parents' names, e.g. sukulaisuus0/Text, with line breaks as \n.</summary>
+        static string Path(GameObject o) =>
+            (o.transform.parent == null ? "" : Path(o.transform.parent.gameObject) + "/") + o.name.Replace("\n", "\\n");
 
         static void Run(string line)
         {
@@ -173,7 +181,7 @@ namespace Player
                     break;
                 case "show":
                     foreach (GameObject o in Host.objects.Where(o => o.activeInHierarchy && (Path(o).Contains(rest) || o.tag.Contains(rest))))
-                        Console.WriteLine($"{Path(o).Replace("\n", "\\n")} [{o.tag}] position={o.transform.position} scale={o.transform.localScale}" +
+                        Console.WriteLine($"{Path(o)} [{o.tag}] position={o.transform.position} rotation={o.transform.rotation.eulerAngles} scale={o.transform.localScale}" +
                             string.Concat(o.components.Skip(1).Select(c => "; " + c.State())));
                     break;
                 case "log":

@@ -12,14 +12,14 @@ namespace Player
         static GameObject Make(string name, string tag = "Untagged", GameObject parent = null)
         {
             var go = new GameObject(name) { tag = tag };
-            go.transform.parent = parent?.transform;
+            go.transform.parentTransform = parent?.transform;
             return go;
         }
 
         static GameObject MakeRect(string name, string tag, GameObject parent, float width, float height)
         {
             var go = new GameObject(name, typeof(RectTransform)) { tag = tag };
-            go.transform.parent = parent.transform;
+            go.transform.parentTransform = parent.transform;
             ((RectTransform)go.transform).sizeDelta = new Vector2(width, height);
             return go;
         }

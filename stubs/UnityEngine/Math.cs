@@ -100,9 +100,8 @@ namespace UnityEngine
 
         static float Wrap(float a)
         {
-            a %= 360;
-            if (a < 0) a += 360;
-            return Math.Abs(a) < 1e-3f || Math.Abs(a - 360) < 1e-3f ? 0 : a;
+            a = (a % 360 + 360) % 360;
+            return a > 359.995f ? 0 : a;
         }
     }
 
