@@ -6,6 +6,10 @@ using UnityEngine;
 public class ForWare : MonoBehaviour {
 	public GameObject Ankkuri;
 
+	void Start() {
+		Piirra();
+	}
+
 	void Piirra() {
 		GameObject f1 = LuoSolmu ("F01", 0, 0, 0);
 		GameObject f2 = LuoSolmu ("F02",0, 10, 0);

@@ -91,7 +91,7 @@ namespace UnityEngine
             {
                 Vector3 r = this * Vector3.right, u = this * Vector3.up, f = this * Vector3.forward;
                 // Matrix columns are r, u, f; m12 = -sin x, m02 / m22 give y, m10 / m11 give z.
-                float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1));
+                float ex = (float)Math.Atan2(-f.y, Math.Sqrt(f.x * f.x + f.z * f.z));
                 float ey = (float)Math.Atan2(f.x, f.z), ez = (float)Math.Atan2(r.y, u.y);
                 if (Math.Abs(f.y) > 0.9999f) { ey = (float)Math.Atan2(-r.z, r.x); ez = 0; }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
