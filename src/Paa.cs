@@ -18,6 +18,7 @@ public class Paa : MonoBehaviour
     Ilmoitukset.Kirjoita("Start reading GEDCOM -file");
 
     yield return null;
+    sukuPuu.LueGedcom();
   }
 
   /// <summary>
