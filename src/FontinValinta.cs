@@ -38,10 +38,9 @@ public class FontinValinta : MonoBehaviour
             GameObject[] luettelo = GameObject.FindGameObjectsWithTag("Teksti");
             foreach (GameObject o in luettelo)
             {
-                // The font and material are loaded from Resources by the chosen OS font's name, so
-                // a matching asset must exist there.
-                o.GetComponent<TextMesh>().font = Resources.Load<Font>(valittuFontti.name);
-                o.GetComponent<MeshRenderer>().material = Resources.Load<Material>(valittuFontti.name);
+                // Every label takes the chosen OS font and the font's own material.
+                o.GetComponent<TextMesh>().font = valittuFontti;
+                o.GetComponent<MeshRenderer>().material = valittuFontti.material;
             }
 
         }

@@ -124,9 +124,9 @@ public class Sijoita : MonoBehaviour
       {
         for (int vanhempi = 0; vanhempi < 2; vanhempi++)
         {
-          // Each parent is moved 30 units below its child in z; the z < 1000 test always holds
-          // here, and Vn > 1 skips index 1 too.
-          if ((esiVanhemmat[jasen].Vn[vanhempi] > 1) &&
+          // Each parent without a birth year (z < 1000) is moved 30 units below its child in z;
+          // Vn 0 means no parent.
+          if ((esiVanhemmat[jasen].Vn[vanhempi] > 0) &&
               esiVanhemmat[esiVanhemmat[jasen].Vn[vanhempi]].z < 1000)
           {
             // Siirretään vanhempaa negatiiviseen z-suuntaan lapsen

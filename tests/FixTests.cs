@@ -35,4 +35,29 @@ public class FixTests
         Assert.Contains("position=(-10, 3, 1920)", Line(o, "2;Matti\\nVirtanen"));
         Assert.Contains("ZipFilePath:" + zip, o);
     }
+
+    [Fact]
+    public void UndatedParentNumberOneLands30BeforeHerChild()
+    {
+        string o = Run(Folder("suku.ged"), "start; frames 40; show Maria").Output;
+        Assert.Contains("position=(0, 3, 1890)", Line(o, "1;Maria\\nLaine"));
+    }
+
+    [Fact]
+    public void PickedFontReachesEveryLabel()
+    {
+        string o = Run(Folder("suku.ged"), "start; gui DejaVu Sans; show Teksti").Output;
+        string[] labels = o.Split('\n').Where(l => l.Contains("[Teksti]")).ToArray();
+        Assert.Equal(7, labels.Length);
+        Assert.All(labels, l => Assert.Contains("MeshRenderer DejaVu Sans", l));
+        Assert.All(labels, l => Assert.EndsWith("font=DejaVu Sans", l));
+    }
+
+    [Fact]
+    public void NoParentButtonsForAPersonWithoutParents()
+    {
+        string o = Run(Folder("suku.ged"), "start; frames 40; click @I4@; show Emo; show Isa").Output;
+        Assert.EndsWith("enabled=False; TextMesh \"\" (1, 1, 1, 1) font=none; EtsiYksilo; NaytaYksilo", Line(o, "SukulaisuusTausta/Sukulaisuudet/Emo"));
+        Assert.EndsWith("enabled=False; TextMesh \"\" (1, 1, 1, 1) font=none; EtsiYksilo; NaytaYksilo", Line(o, "SukulaisuusTausta/Sukulaisuudet/Isa"));
+    }
 }

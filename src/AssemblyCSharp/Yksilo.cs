@@ -10,7 +10,7 @@ namespace AssemblyCSharp{
     public class Yksilo : MonoBehaviour
     {
         public int Nro; /** nro pitää olla hashille hyödyllinen*/
-        public string[] VID = new string[2];
+        public string[] VID = new string[] { "", "" };
         public string ID; // BFV: ei hyödyllinen, koska ei sovellu hashiksi
         public string Nayttonimi;
         public string Etunimet;
