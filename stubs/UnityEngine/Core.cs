@@ -101,9 +101,10 @@ namespace UnityEngine
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.parentTransform = parent;
-            copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localRotation = source.transform.localRotation;
-            copy.transform.localScale = source.transform.localScale;
+            // The copy at the scene's root keeps the original's place in the world.
+            copy.transform.localPosition = parent == null ? source.transform.position : source.transform.localPosition;
+            copy.transform.localRotation = parent == null ? source.transform.rotation : source.transform.localRotation;
+            copy.transform.localScale = parent == null ? source.transform.lossyScale : source.transform.localScale;
             if (source.transform is RectTransform rt) ((RectTransform)copy.transform).sizeDelta = rt.sizeDelta;
             foreach (Component c in source.components.Where(c => !(c is Transform)))
                 map[c] = copy.Attach(c.Clone());
@@ -205,7 +206,6 @@ namespace UnityEngine
 
         public void SetParent(Transform p) => parent = p;
         public Transform GetChild(int index) => children[index];
-        public int childCount => children.Count;
 
         public Vector3 position
         {
