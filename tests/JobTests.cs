@@ -81,7 +81,7 @@ public class JobTests
     {
         string o = Run(Folder("suku.ged"), Laid + "click @I4@; button sukulaisuus1; show Otsikko; " +
             "click @I2@; show Emo; button Emo; show Otsikko; click @I2@; button Isa; show Otsikko").Output;
-        string[] titles = o.Split('\n').Where(l => l.StartsWith("HenkiloTiedot/OtsikkoTausta/Otsikko ")).ToArray();
+        string[] titles = Lines(o, "HenkiloTiedot/OtsikkoTausta/Otsikko");
         Assert.Contains("\"Matti  Virtanen \"", titles[0]);
         Assert.Contains("TextMesh \"@I5@\"", Line(o, "SukulaisuusTausta/Sukulaisuudet/Emo"));
         Assert.Contains("\"Maria  Laine \"", titles[1]);
@@ -95,8 +95,8 @@ public class JobTests
             "button SukulaisuusLista; show SukuLinja; show Jasen; button SukulaisuusLista; show SukuLinja; show Jasen").Output;
         Assert.Contains("Text \"<b>2/2</b>\"", Line(o, "SukuLinjaTausta/NaytaSukuLinjat/Text"));
         Assert.Contains("Text \"F1\"", Line(o, "SukulaisuusTausta/Sukulaisuudet/sukulaisuus1/Text"));
-        string[] lines = o.Split('\n').Where(l => l.StartsWith("SukuLinjaTausta/SukuLinjat/sukulinja1 ")).ToArray();
-        string[] member = o.Split('\n').Where(l => l.StartsWith("HenkiloTiedot/Jasen ")).ToArray();
+        string[] lines = Lines(o, "SukuLinjaTausta/SukuLinjat/sukulinja1");
+        string[] member = Lines(o, "HenkiloTiedot/Jasen");
         Assert.Contains("scale=(1, 1, 1)", lines[1]);
         Assert.EndsWith("enabled=False", member[0]);
         Assert.Contains("scale=(0, 0, 0)", lines[2]);
@@ -110,9 +110,9 @@ public class JobTests
         var (o, code) = Run(Folder("suku.ged"), Laid + "menu Show connections; show Side; show Menu; menu Disconnect; show Side; show Menu; " +
             "menu Show all connections; show Side; show Menu; menu Disconnect all; show Menu; " +
             "menu Orthographic; show Main Camera; show Menu; menu Perspective; show Main Camera; menu Settings; show SettingsPanel; menu CLOSE; show Menu");
-        string[] tubes = o.Split('\n').Where(l => l.StartsWith(tube + " [Side]")).ToArray();
-        string[] menus = o.Split('\n').Where(l => l.StartsWith("Menu ")).ToArray();
-        string[] cameras = o.Split('\n').Where(l => l.StartsWith("Main Camera ")).ToArray();
+        string[] tubes = Lines(o, tube);
+        string[] menus = Lines(o, "Menu");
+        string[] cameras = Lines(o, "Main Camera");
         Assert.DoesNotContain("scale=(0, 0, 0)", tubes[0]);
         Assert.EndsWith("options=[Menu|Disconnect||Orthographic|Settings|CLOSE]; Menu", menus[0]);
         Assert.Contains("scale=(0, 0, 0)", tubes[1]);
@@ -138,8 +138,8 @@ public class JobTests
             "slide RED 255; type GREEN 0; show 2;Matti\\nVirtanen/Cylinder; hex 00FF00; show 2;Matti\\nVirtanen/Cylinder; " +
             "button FontEdit; slide RED 255; frames 1; show Editointi; show 2;Matti\\nVirtanen/GameObject; " +
             "click Vuosisata; show Editointi; show VS; settings Exit settings; show SettingsPanel; settings Save settings; show Menu");
-        string[] heads = o.Split('\n').Where(l => l.StartsWith("SettingsPanel/EditointiOtsikko ")).ToArray();
-        string[] cylinders = o.Split('\n').Where(l => l.StartsWith("2;Matti\\nVirtanen/Cylinder ")).ToArray();
+        string[] heads = Lines(o, "SettingsPanel/EditointiOtsikko");
+        string[] cylinders = Lines(o, "2;Matti\\nVirtanen/Cylinder");
         Assert.Contains("scale=(1, 1, 1)", Line(o, "SettingsPanel/EditointiTausta"));
         Assert.Contains("Text \"M\"", heads[0]);
         Assert.Contains("InputField \"598CE5\"", Line(o, "SettingsPanel/EditointiTausta/Hex"));
@@ -160,7 +160,7 @@ public class JobTests
         string o = Run(Folder(), "drag 10 0; show Main Camera; frames 12; drag 10 0 ctrl; show Main Camera; " +
             "scroll 0.1; show Main Camera; pinch 20; show Main Camera; swipe 10 5; show Main Camera; " +
             "settings Set color; drag 10 0; scroll 0.1; show Main Camera").Output;
-        string[] c = o.Split('\n').Where(l => l.StartsWith("Main Camera ")).ToArray();
+        string[] c = Lines(o, "Main Camera");
         Assert.Contains("position=(50, 100, 1900)", c[0]);
         Assert.NotEqual(Number(c[0], "rotation", 2), Number(c[1], "rotation", 2));
         Assert.Equal(95, Number(c[2], "position", 1));
@@ -174,7 +174,7 @@ public class JobTests
     {
         string o = Run(Folder(), "pinch 30; show SormiZoom; canvas Logging off; swipe 10 0; show SormiZoom; " +
             "hold 600 400; show Rengas; pinch 30; show SormiZoom; mouse 10 0; show MouseLook").Output;
-        string[] c = o.Split('\n').Where(l => l.StartsWith("SormiZoom ")).ToArray();
+        string[] c = Lines(o, "SormiZoom");
         Assert.Contains("position=(0, 0, 0)", c[0]);
         Assert.Contains("fov=60", c[0]);
         Assert.NotEqual(0, Number(c[1], "position", 1));

@@ -107,7 +107,10 @@ static class Play
         return (output + errors, p.ExitCode);
     }
 
-    /// <summary>The show line of the object at this path (name after its parents' names).</summary>
+    /// <summary>The show lines of the object at this path (name after its parents' names), in order.</summary>
+    public static string[] Lines(string output, string path) =>
+        output.Split('\n').Where(l => l.StartsWith(path + " [")).ToArray();
+
     public static string Line(string output, string path) =>
-        output.Split('\n').FirstOrDefault(l => l.StartsWith(path + " [")) ?? throw new Exception("no " + path + " in\n" + output);
+        Lines(output, path).FirstOrDefault() ?? throw new Exception("no " + path + " in\n" + output);
 }
