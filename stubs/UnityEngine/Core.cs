@@ -51,8 +51,6 @@ namespace UnityEngine
             this.name = name;
             transform = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             Attach(transform);
-            foreach (Type t in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
-                Attach((Component)Activator.CreateInstance(t));
             Host.objects.Add(this);
         }
 
@@ -88,7 +86,7 @@ namespace UnityEngine
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>().mesh = new Mesh();
+            go.AddComponent<MeshFilter>();
             go.AddComponent<MeshRenderer>().material = new Material("Default-Material");
             go.AddComponent<Collider>().size = type == PrimitiveType.Cylinder || type == PrimitiveType.Capsule
                 ? new Vector3(1, 2, 1) : new Vector3(1, 1, 1);
