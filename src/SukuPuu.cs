@@ -334,7 +334,7 @@ public class SukuPuu
 			hl.name=i.ToString()+";"+yksilo.Nayttonimi;
 			i++;
 
-			for(; (a==false || b==false) && t<hlot.GetUpperBound(0); t++)
+			for(; (a==false || b==false) && t<=hlot.GetUpperBound(0); t++)
 			{
 				Yksilo yhth = hlot[t].GetComponent<Yksilo>();
 				if(ids==yhth.ID || idd==yhth.ID)
@@ -397,7 +397,7 @@ public class SukuPuu
 			
 			hl.GetComponentInChildren<MeshRenderer>().material=Resources.Load<Material>(hl.GetComponent<Yksilo>().Sukupuoli);
 			
-			for(; (a==false || b==false) && t<hlot.GetUpperBound(0); t++)
+			for(; (a==false || b==false) && t<=hlot.GetUpperBound(0); t++)
 			{
 				Yksilo yhth = hlot[t].GetComponent<Yksilo>();
 				if(ids==yhth.ID || idd==yhth.ID)
@@ -457,7 +457,7 @@ public class SukuPuu
 			if(idd=="")
 				b=true;
 			
-			while((a==false || b==false) && i<hlot.GetUpperBound(0))
+			while((a==false || b==false) && i<=hlot.GetUpperBound(0))
 			{
 				Yksilo z = hlot[i].GetComponent<Yksilo>();
 				if(a==false && ids==z.ID || b==false && idd==z.ID)

@@ -60,4 +60,19 @@ public class FixTests
         Assert.EndsWith("enabled=False; TextMesh \"\" (1, 1, 1, 1) font=none; EtsiYksilo; NaytaYksilo", Line(o, "SukulaisuusTausta/Sukulaisuudet/Emo"));
         Assert.EndsWith("enabled=False; TextMesh \"\" (1, 1, 1, 1) font=none; EtsiYksilo; NaytaYksilo", Line(o, "SukulaisuusTausta/Sukulaisuudet/Isa"));
     }
+
+    [Fact]
+    public void LastPersonOfTheFileIsFoundAsAParent()
+    {
+        string dir = Folder(), ged = "0 HEAD\n";
+        string[] people = { "I1 Anna F 1950", "I2 Matti M 1920", "I3 Liisa F 1925", "I4 Juho M 1890", "I5 Saara F 1895", "I6 Kalle M 1860" };
+        foreach (string[] p in people.Select(p => p.Split(' ')))
+            ged += $"0 @{p[0]}@ INDI\n1 NAME {p[1]} /Suku/\n1 SEX {p[2]}\n1 BIRT\n2 DATE {p[3]}\n";
+        ged += "0 @F1@ FAM\n1 HUSB @I2@\n1 WIFE @I3@\n1 CHIL @I1@\n0 @F2@ FAM\n1 HUSB @I4@\n1 CHIL @I2@\n" +
+            "0 @F3@ FAM\n1 WIFE @I5@\n1 CHIL @I3@\n0 @F4@ FAM\n1 HUSB @I6@\n1 CHIL @I4@\n1 CHIL @I5@\n0 TRLR\n";
+        File.WriteAllText(Path.Combine(dir, "suku.ged"), ged);
+        string o = Run(dir, "start; frames 40; click @I6@; show SukuLinjat").Output;
+        Assert.Contains("Text \"FMMM\"", Line(o, "SukuLinjaTausta/SukuLinjat/sukulinja0/Text"));
+        Assert.Contains("Text \"FFFM\"", Line(o, "SukuLinjaTausta/SukuLinjat/sukulinja1/Text"));
+    }
 }
