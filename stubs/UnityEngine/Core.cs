@@ -345,7 +345,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in scripts.Where(Live)) Call(b, "Update");
             foreach (Coroutine c in coroutines.ToList())
-                if (!c.done && c.frame < frameCount && Live(c.owner) && !(c.routine.Current is WWW w && !w.isDone)) Step(c);
+                if (!c.done && c.frame < frameCount && Live(c.owner)) Step(c);
             coroutines.RemoveAll(c => c.done);
             foreach (MonoBehaviour b in scripts.Where(Live)) Call(b, "OnGUI");
             frameCount++;
