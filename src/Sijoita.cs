@@ -222,6 +222,7 @@ public class Sijoita : MonoBehaviour
           valmis += 1;
           return;
         }
+        return;
       }
 
       if (esiVn > 0)

@@ -75,4 +75,18 @@ public class FixTests
         Assert.Contains("Text \"FMMM\"", Line(o, "SukuLinjaTausta/SukuLinjat/sukulinja0/Text"));
         Assert.Contains("Text \"FFFM\"", Line(o, "SukuLinjaTausta/SukuLinjat/sukulinja1/Text"));
     }
+
+    [Fact]
+    public void PlacementStepsBackWithoutLinkingAGrandparentToAGrandchild()
+    {
+        // Five full generations: person k has father 2k+1 and mother 2k+2.
+        string dir = Folder(), ged = "0 HEAD\n";
+        for (int k = 0; k < 63; k++)
+            ged += $"0 @I{k}@ INDI\n1 NAME P{k}\n1 SEX {(k % 2 == 1 ? "M" : "F")}\n" +
+                (k < 31 ? $"0 @F{k}@ FAM\n1 HUSB @I{2 * k + 1}@\n1 WIFE @I{2 * k + 2}@\n1 CHIL @I{k}@\n" : "");
+        File.WriteAllText(Path.Combine(dir, "suku.ged"), ged + "0 TRLR\n");
+        string o = Run(dir, "start; frames 100; show Side").Output;
+        Assert.Contains("20;P20-42;P42 [Side]", o);
+        Assert.DoesNotContain("9;P9-42;P42 [Side]", o);
+    }
 }
