@@ -89,9 +89,9 @@ public class KameranOhjaus : MonoBehaviour
             else
             {
                 // Orthographic zoom scales the size by itself, e.g. a scroll of 0.1 on size 400
-                // shrinks it by 40.
+                // shrinks it by 40, and the height stays.
                 transform.GetComponent<Camera>().orthographicSize = transform.GetComponent<Camera>().orthographicSize - Input.GetAxis("Mouse ScrollWheel") * transform.GetComponent<Camera>().orthographicSize;
-                transform.position += new Vector3(x, y, z);
+                transform.position += new Vector3(x, 0, z);
             }
           
         }
