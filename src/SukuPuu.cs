@@ -308,7 +308,7 @@ public class SukuPuu
 		while(hlot[hi].GetComponent<Yksilo>().Nro!=0 && hi<hlot.GetUpperBound(0))
 			hi++;
 
-		if(hi < hlot.GetUpperBound(0))
+		if(hlot[hi].GetComponent<Yksilo>().Nro==0)
 		{
 			float a = -hlot[hi].transform.position.x;
 			hlot[hi].transform.Translate(a * Time.deltaTime, 0, 0, hlot[hi].transform);

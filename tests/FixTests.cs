@@ -77,6 +77,16 @@ public class FixTests
     }
 
     [Fact]
+    public void TheOnlyPersonOfAFileHasTheRootLine()
+    {
+        string dir = Folder();
+        File.WriteAllText(Path.Combine(dir, "suku.ged"), "0 HEAD\n0 @I1@ INDI\n1 NAME Anna /Suku/\n1 SEX F\n0 TRLR\n");
+        string o = Run(dir, "start; frames 40; click @I1@; show NaytaSukuLinjat; log").Output;
+        Assert.Contains("Text \"<b>1/1</b>\"", Line(o, "SukuLinjaTausta/NaytaSukuLinjat/Text"));
+        Assert.DoesNotContain("NaytaYksilo AvaaUusiNaytto", o);
+    }
+
+    [Fact]
     public void PlacementStepsBackWithoutLinkingAGrandparentToAGrandchild()
     {
         // Five full generations: person k has father 2k+1 and mother 2k+2.
