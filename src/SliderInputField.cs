@@ -68,13 +68,15 @@ public class SliderInputField : MonoBehaviour
   {
       if ((editMat == null)) return;
       Int32 luku;
+      // The typed text is kept, as the field itself changes while the pairs are applied.
+      string teksti = HEX_IN_OUT.text;
     for (int vinss = 0; vinss < 6; vinss += 2)
     {
       try
       {
         // Reads RRGGBB in pairs, e.g. "FF8000" gives 255, 128, 0; text shorter than six characters
         // fails at that pair.
-        luku = Convert.ToInt32(HEX_IN_OUT.text.Substring(vinss, 2), 16);
+        luku = Convert.ToInt32(teksti.Substring(vinss, 2), 16);
 
         if (vinss == 0)
           GameObject.FindGameObjectWithTag("RED").GetComponent<SliderInputField>().slideri.value = luku;
@@ -86,7 +88,7 @@ public class SliderInputField : MonoBehaviour
       catch (System.Exception poikkeus)
       {
         HEX_IN_OUT.text = "ERROR";
-        Ilmoitukset.Kirjoita("SilderInputFields:FFFFFFInputChanged HEX_IN_OUT.text=" + HEX_IN_OUT.text + poikkeus.Message);
+        Ilmoitukset.Kirjoita("SilderInputFields:FFFFFFInputChanged HEX_IN_OUT.text=" + teksti + poikkeus.Message);
       }
     }
   }
@@ -100,11 +102,13 @@ public class SliderInputField : MonoBehaviour
     {
       Color color = editMat.color;
       string teksti = HEX_IN_OUT.text;
+      // Each channel replaces only its own two digits; a field that does not hold six characters
+      // (empty, short or the error text) starts from the material's colour.
+      if (teksti.Length != 6)
+        teksti = string.Format("{0:X2}{1:X2}{2:X2}", (int)(color.r * 255f), (int)(color.g * 255f), (int)(color.b * 255f));
       if (rgb == "RED")
       {
         color.r = arvo / 255f;
-        // The hex field must already hold six characters; each channel replaces only its own two
-        // digits.
         HEX_IN_OUT.text = string.Format("{0,2:X2}", (int)arvo) + teksti.Substring(2, 4);
       }
       if (rgb == "GREEN")

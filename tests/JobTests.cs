@@ -186,9 +186,13 @@ public class JobTests
     [Fact]
     public void HarmlessMistakesAreLogged()
     {
-        string o = Run(Folder("suku.ged"), Laid + "settings Set color; click @I2@; hex FF; show Hex; log").Output;
-        Assert.Contains("InputField \"ERROR\"", Line(o, "SettingsPanel/EditointiTausta/Hex"));
+        string o = Run(Folder("suku.ged"), Laid + "settings Set color; click @I2@; hex FF; show Hex; log; " +
+            "slide BLUE 0; show Hex; show 2;Matti\\nVirtanen/Cylinder").Output;
+        string[] hex = Lines(o, "SettingsPanel/EditointiTausta/Hex");
+        Assert.Contains("InputField \"ERROR\"", hex[0]);
         Assert.Contains("SilderInputFields:FFFFFFInputChanged", o);
+        Assert.Contains("InputField \"FF8C00\"", hex[1]);
+        Assert.Contains("MeshRenderer M (1, 0.55, 0, 1)", Line(o, "2;Matti\\nVirtanen/Cylinder"));
         string empty = Folder();
         o = Run(empty, "start; show Henkilo; log").Output;
         Assert.DoesNotContain("[Henkilo]", o);
