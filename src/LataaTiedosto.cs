@@ -55,10 +55,10 @@ public class LataaTiedosto : MonoBehaviour
             {
                 WWWSuoritus(url);
 
-                if (www.bytesDownloaded > 0)
+                if (www.error == null && www.bytesDownloaded > 0)
                 {
-                    // Only non-empty downloads are saved, so an empty response does not leave an
-                    // empty local file.
+                    // Only non-empty downloads without an error are saved, so an empty response or
+                    // an error page does not leave a bad local file.
                     File.WriteAllBytes(dirPath + '/' + tiedosto[tiedosto.GetUpperBound(0)], www.bytes);
                 }
                 else

@@ -87,5 +87,22 @@ public class RuleTests
         string log = GameObject.FindGameObjectWithTag("Logging").GetComponent<Text>().text;
         Assert.StartsWith("\nd.ged\n\nCould not find file", log);
         Assert.False(File.Exists(Path.Combine(local, "d.ged")));
+
+        // A server's error page is neither kept nor returned.
+        var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        port.Start();
+        string url = $"http://localhost:{((System.Net.IPEndPoint)port.LocalEndpoint).Port}/";
+        port.Stop();
+        using var server = new System.Net.HttpListener();
+        server.Prefixes.Add(url);
+        server.Start();
+        server.GetContextAsync().ContinueWith(t =>
+        {
+            t.Result.Response.StatusCode = 404;
+            t.Result.Response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes("Not here"));
+            t.Result.Response.Close();
+        });
+        Assert.Null(LataaTiedosto.Tuo(url + "e.ged"));
+        Assert.False(File.Exists(Path.Combine(local, "e.ged")));
     }
 }

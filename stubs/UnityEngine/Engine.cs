@@ -288,7 +288,7 @@ namespace UnityEngine
                 {
                     HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult();
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-                    else bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                    bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
                 }
             }
             catch (Exception e)
