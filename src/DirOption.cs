@@ -118,7 +118,17 @@ public class DirOption : MonoBehaviour
         dirDropdown.ClearOptions();
 
         DirectoryInfo dirinfo = new DirectoryInfo(hakemisto);
-        hakemistot = dirinfo.GetDirectories();
+        try
+        {
+            hakemistot = dirinfo.GetDirectories();
+        }
+        catch (Exception e)
+        {
+            // A folder that cannot be read is reported and the one shown before it is kept.
+            Ilmoitukset.Kirjoita(e.Message);
+            hakemisto = dirOptions[0];
+            hakemistot = new DirectoryInfo(hakemisto).GetDirectories();
+        }
 
         dirOptions.Clear();
 

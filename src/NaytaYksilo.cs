@@ -126,9 +126,10 @@ public class NaytaYksilo : MonoBehaviour
         // Näytä valittu henkilö ja hänen sukulaisuudet
         virhe = "8 ";
         GameObject[] suku = GameObject.FindGameObjectsWithTag("SukuNappula");
-        // When browsing, the markers are rebuilt only if the marker indexed by the line length is
-        // hidden. That index must exist in suku or the lookup throws and the catch reports step 8.
-        if (!selaus || !suku[sn.Sukulaisuus[sn.ValittuSukulinja].Length].GetComponent<Image>().enabled)
+        // When browsing, the markers are rebuilt only if the marker named by the line length, the
+        // one after this person's, is missing or hidden.
+        GameObject seuraava = Array.Find(suku, t => t.name == "sukulaisuus" + sn.Sukulaisuus[sn.ValittuSukulinja].Length);
+        if (!selaus || seuraava == null || !seuraava.GetComponent<Image>().enabled)
         {
           // jokainen suvun merkki ensin pois näkyviltä 
           virhe = "9 ";

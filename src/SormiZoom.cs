@@ -132,7 +132,7 @@ public class SormiZoom : MonoBehaviour {
 
 			if(kosketus.phase == TouchPhase.Stationary)
 			{
-				if( target.GetComponent<Camera>().orthographic)
+				if( GetComponent<Camera>().orthographic)
 				{
 					rengas.transform.position = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(kosketus.position.x, kosketus.position.y, 50));
 					rengas.transform.rotation = Quaternion.Euler(0,0,0);
