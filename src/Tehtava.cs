@@ -70,14 +70,13 @@ public class Tehtava
 						case MAAR_COLOR_MAP:
 						if(osat.Length > 3)
 						{
-							Vector3 cm0 = new Vector3(float.Parse(osat[1]),float.Parse(osat[2]),float.Parse(osat[3]));
+							Vector3 cm0 = new Vector3(float.Parse(osat[1], System.Globalization.CultureInfo.InvariantCulture),float.Parse(osat[2], System.Globalization.CultureInfo.InvariantCulture),float.Parse(osat[3], System.Globalization.CultureInfo.InvariantCulture));
 						}
 						break;
 						
 						case FILE_GEDCOM:
-						// A GedCom line with no value makes osat[1] throw, which ends reading of
-						// the rest of the file.
-						if(osat[1] != "")
+						// A GedCom line with no value is skipped.
+						if(osat.Length > 1)
 						{
 							gedComFile = osat[1];
 						}

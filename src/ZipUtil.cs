@@ -50,7 +50,7 @@ public class ZipUtil
     public static void Zip(string zipFileName, params string[] files)
     {
         // The target folder is created first because Save does not create missing directories.
-        Directory.CreateDirectory(Path.GetDirectoryName(zipFileName));
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zipFileName)));
         using (ZipFile zip = new ZipFile())
         {
             foreach (string item in files)

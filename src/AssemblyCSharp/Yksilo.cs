@@ -222,9 +222,10 @@ namespace AssemblyCSharp{
                             osateksti = teksti.Split(charSpace, StringSplitOptions.RemoveEmptyEntries);
                             foreach(string s in osateksti){
                               // A number outside 1300..2030 resets the year to 0, and a later
-                              // numeric word can still replace it; with no number the year keeps
-                              // its previous value.
-                              if(float.TryParse(s, out BirtDateYear)){
+                              // numeric word can still replace it; a word that is no number keeps
+                              // the year found so far.
+                              if(float.TryParse(s, out float vuosi)){
+                                  BirtDateYear = vuosi;
                                   if(BirtDateYear > 2030 || BirtDateYear < 1300){
                                       BirtDateYear = 0;
                                   } 
