@@ -50,11 +50,12 @@ public class Tehtava
 			
 			if(File.Exists(hakemisto+"/Config.txt"))
 			{
-				// Without Config.txt www stays unset, and the read below throws into the catch.
+				// Without Config.txt www stays unset or released, and the read below throws into the catch.
 				www = LataaTiedosto.Tuo(hakemisto+"/Config.txt");
 			}
 			
 			string visu=System.Text.Encoding.UTF8.GetString(www.bytes);
+			www.Dispose();
 			if(visu==null) return;
 			
 			rivit = visu.Split(charEOL, StringSplitOptions.None);

@@ -265,7 +265,7 @@ namespace UnityEngine
     }
 
     /// <summary>A request that completes when it is made: file:// reads the local file, http(s) is fetched.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         public byte[] bytes = new byte[0];
@@ -296,6 +296,9 @@ namespace UnityEngine
                 error = e.Message;
             }
         }
+
+        /// <summary>Releases the answer; its bytes are gone after this.</summary>
+        public void Dispose() => bytes = null;
     }
 
     public class GUISkin
