@@ -78,7 +78,7 @@ public class Sijoita : MonoBehaviour
         // s stays 0 for anyone not "M"; 0 marks mother side and 1 father side.
         if (jasen.GetComponent<Yksilo>().Sukupuoli == "M") esiVanhemmat[esiVn].s = 1;
         esiVanhemmat[esiVn].go = jasen;
-        esiVanhemmat[esiVn].x = 000000f;
+        esiVanhemmat[esiVn].x = 0f;
         esiVanhemmat[esiVn].y = jasen.transform.position.y;
         esiVanhemmat[esiVn].z = jasen.transform.position.z;
         esiVanhemmat[esiVn].Vn = new int[2];

@@ -89,7 +89,6 @@ public class SormiZoom : MonoBehaviour {
 			{
 				kaksoiskosketus=false;
 				kosketus = Input.GetTouch(0);
-				Time time= new Time();
 
 				return;
 			}

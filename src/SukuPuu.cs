@@ -385,9 +385,7 @@ public class SukuPuu
 		{
 			bool a=false;
 			bool b=false;
-			#pragma warning disable CS0219
 			int d=0;
-			#pragma warning restore CS0219
 			Yksilo yksilo = hl.GetComponent<Yksilo>();
 			string ids=yksilo.VID[1];
 			string idd=yksilo.VID[0];
@@ -407,7 +405,6 @@ public class SukuPuu
 					if(yhth.BirtDateYear < 1300 && yksilo.BirtDateYear > 1300)
 					{
 						yhth.BirtDateYear = yksilo.BirtDateYear - 30;
-						float z = (yhth.GetComponent<Yksilo>().BirtDateYear);
 					}
 					
 					if(ids==yhth.ID)

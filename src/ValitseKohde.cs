@@ -5,8 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI.Extensions;
 using UnityEngine.UI.Extensions.ColorPicker;
 
-#pragma warning disable CS0105
-#pragma warning restore CS0105
 using AssemblyCSharp;
 using RuntimeHandle;
 

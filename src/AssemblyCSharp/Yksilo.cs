@@ -183,7 +183,7 @@ namespace AssemblyCSharp{
                     KuvaWWW = teksti; 
                 }
                 if(teksti.Contains(".png")){
-                    KuvaWWW = teksti;; 
+                    KuvaWWW = teksti; 
                 }
                 break;
             case "DATE":
