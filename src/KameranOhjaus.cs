@@ -50,8 +50,8 @@ public class KameranOhjaus : MonoBehaviour
 
                     // ohjaus siirtyy kameran suunnan mukaan, koska transform.forward, animoitu
                     //lisätty rotation 270 astetta.
-                    x = -Mathf.Cos(-0.017453292f * transform.localEulerAngles.y) * Input.GetAxis("Mouse X") * xSpeed + Mathf.Sin(-0.017453292f * transform.localEulerAngles.y) * Input.GetAxis("Mouse Y") * zSpeed;
-                    z = -Mathf.Sin(-0.017453292f * transform.localEulerAngles.y) * Input.GetAxis("Mouse X") * xSpeed - Mathf.Cos(-0.017453292f * transform.localEulerAngles.y) * Input.GetAxis("Mouse Y") * zSpeed;
+                    x = -Mathf.Cos(-Mathf.Deg2Rad * transform.localEulerAngles.y) * Input.GetAxis("Mouse X") * xSpeed + Mathf.Sin(-Mathf.Deg2Rad * transform.localEulerAngles.y) * Input.GetAxis("Mouse Y") * zSpeed;
+                    z = -Mathf.Sin(-Mathf.Deg2Rad * transform.localEulerAngles.y) * Input.GetAxis("Mouse X") * xSpeed - Mathf.Cos(-Mathf.Deg2Rad * transform.localEulerAngles.y) * Input.GetAxis("Mouse Y") * zSpeed;
                     // Resets the idle counter; after more than 10 frames without a press the pan
                     // stops.
                     siirretty = -1;
