@@ -70,19 +70,19 @@ public class SliderInputField : MonoBehaviour
       Int32 luku;
       // The typed text is kept, as the field itself changes while the pairs are applied.
       string teksti = HEX_IN_OUT.text;
-    for (int vinss = 0; vinss < 6; vinss += 2)
+    for (int kohta = 0; kohta < 6; kohta += 2)
     {
       try
       {
         // Reads RRGGBB in pairs, e.g. "FF8000" gives 255, 128, 0; text shorter than six characters
         // fails at that pair.
-        luku = Convert.ToInt32(teksti.Substring(vinss, 2), 16);
+        luku = Convert.ToInt32(teksti.Substring(kohta, 2), 16);
 
-        if (vinss == 0)
+        if (kohta == 0)
           GameObject.FindGameObjectWithTag("RED").GetComponent<SliderInputField>().slideri.value = luku;
-        if (vinss == 2)
+        if (kohta == 2)
           GameObject.FindGameObjectWithTag("GREEN").GetComponent<SliderInputField>().slideri.value = luku;
-        if (vinss == 4)
+        if (kohta == 4)
           GameObject.FindGameObjectWithTag("BLUE").GetComponent<SliderInputField>().slideri.value = luku;
       }
       catch (System.Exception poikkeus)

@@ -5,15 +5,15 @@ using UnityEngine;
 
 public class WWWHaku : MonoBehaviour{
     public static WWW www;
-    public static string uRL;
+    public static string url;
 
     /// <summary>
     /// Must run as a coroutine; www is replaced on each call, so a later call overwrites an
     /// unfinished result.
     /// </summary>
     public static IEnumerator Hae(){
-        www = new WWW(uRL);
+        www = new WWW(url);
         yield return www;
-        Debug.Log("WWWHaku " + uRL);
+        Debug.Log("WWWHaku " + url);
     }
 }
